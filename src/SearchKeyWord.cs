@@ -39,19 +39,19 @@ namespace MyBible
         {
             base.OnCreate(bundle);
 
-            // set the View from the "SearchWord" layout resource
-            SetContentView(Resource.Layout.SearchWord);
+            // set the View from the "SearchByKeyWord" layout resource
+            SetContentView(Resource.Layout.SearchByKeyWord);
 
-            _layoutResults = FindViewById<LinearLayout>(Resource.Id.resultSet);
+            _layoutResults = FindViewById<LinearLayout>(Resource.Id.linearLayoutFound);
 
-            _keyword = FindViewById<EditText>(Resource.Id.keyWord);
+            _keyword = FindViewById<EditText>(Resource.Id.editTextKeyword);
             
 
             // These strings are passed straight to DbHelper, which matches them exactly to pick a
             // table.
             string[] languages = { "English","Spanish", "Yoruba" };
 
-            _languageType = FindViewById<Spinner>(Resource.Id.langSpinner);
+            _languageType = FindViewById<Spinner>(Resource.Id.spinnerLanType2);
             _languageType.ItemSelected += new EventHandler<Android.Widget.AdapterView.ItemSelectedEventArgs>(_languageType_ItemSelected);
 
             var languageAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, languages);
@@ -59,7 +59,7 @@ namespace MyBible
             languageAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             _languageType.Adapter = languageAdapter;
 
-            Button buttonSearch = FindViewById<Button>(Resource.Id.searchButton);
+            Button buttonSearch = FindViewById<Button>(Resource.Id.btnKeyword);
 
             buttonSearch.Click += search_Click;
 
