@@ -267,10 +267,10 @@ namespace MyBible
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
-            if (requestCode == 101 && resultCode == Result.Ok)
+            if (requestCode == 101)
             {
                 // check that the user selected a contact
-                if (null == data || null == data.Data)
+                if (resultCode != Result.Ok || null == data || null == data.Data)
                     return;
 
                 var book = new AddressBook(this);
