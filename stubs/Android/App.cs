@@ -35,8 +35,6 @@ namespace Android.App
         internal Intent ResultData;
         internal View Content;
 
-        public Intent Intent { get; internal set; }
-
         internal string Title
         {
             get { return GetType().GetCustomAttribute<ActivityAttribute>()?.Label ?? GetType().Name; }
@@ -71,7 +69,7 @@ namespace Android.App
 
         public void StartActivity(Type type)
         {
-            Host.Current.Start(this, type, new Intent(this, type), -1);
+            Host.Current.Start(this, type, -1);
         }
 
         public void StartActivity(Intent intent)
@@ -81,7 +79,7 @@ namespace Android.App
 
         public void StartActivityForResult(Intent intent, int requestCode)
         {
-            Host.Current.Start(this, intent.Action == Intent.ActionPick ? typeof(ContactPicker) : intent.Component, intent, requestCode);
+            Host.Current.Start(this, intent.Action == Intent.ActionPick ? typeof(ContactPicker) : intent.Component, requestCode);
         }
 
         public void RunOnUiThread(Action action)

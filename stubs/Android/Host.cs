@@ -43,7 +43,7 @@ namespace Android.App
         {
             Current = new Host(app);
             Android.Runtime.ResourceIdManager.UpdateIdValues();
-            Current.Start(null, app.GetTypes().First(t => t.GetCustomAttributes<ActivityAttribute>().Any(a => a.MainLauncher)), null, -1);
+            Current.Start(null, app.GetTypes().First(t => t.GetCustomAttributes<ActivityAttribute>().Any(a => a.MainLauncher)), -1);
             Current.RunPosted();
             return Current;
         }
@@ -64,12 +64,11 @@ namespace Android.App
                 action();
         }
 
-        internal void Start(Activity caller, Type type, Intent intent, int requestCode)
+        internal void Start(Activity caller, Type type, int requestCode)
         {
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Caller = caller;
             activity.RequestCode = requestCode;
-            activity.Intent = intent;
             Screens.Add(activity);
             activity.OnCreate(null);
         }
@@ -194,7 +193,6 @@ namespace Android.App
                 var fresh = (Activity)Activator.CreateInstance(old.GetType());
                 fresh.Caller = old.Caller;
                 fresh.RequestCode = old.RequestCode;
-                fresh.Intent = old.Intent;
                 Dialogs.RemoveAll(d => d.Owner == old);
                 Screens[Screens.Count - 1] = fresh;
                 fresh.OnCreate(state);
