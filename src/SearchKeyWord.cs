@@ -63,13 +63,15 @@ namespace MyBible
 
             buttonSearch.Click += search_Click;
 
-            // On recreation the results come from the static builder, not from the bundle, because
-            // the builder lives with the process. All saved text is shown in one TextView rather
-            // than one view per verse.
+            // On recreation the results come from the static builder while the process lives, and
+            // from the bundle after the process was killed. All saved text is shown in one TextView
+            // rather than one view per verse.
             if (bundle != null)
             {
                 TextView results = new TextView(this);
-                results.Text = sb == null ? string.Empty : sb.ToString();
+                if (sb == null)
+                    sb = new StringBuilder(bundle.GetString(searchKey));
+                results.Text = sb.ToString();
                 _layoutResults.AddView(results);
             }
         }
@@ -79,7 +81,7 @@ namespace MyBible
             if (!string.IsNullOrEmpty(_keyword.Text))
             {
                 testRead = new DbHelper();
-                // The dialog is shown before the work is queued. It is hidden first thing in the
+                // The dialog is shown before the work is queued. It is dismissed first thing in the
                 // UI callback, whichever branch follows.
                 ProgressDialog progress = ProgressDialog.Show(this, "Searching", "please wait...");
 
@@ -93,31 +95,33 @@ namespace MyBible
                                            System.Environment.SpecialFolder.Personal), "BibleDb.s3db");
                     testRead.Path = pathToNewFolder;
                     int  found = testRead.SearchKeyword(_languageType.SelectedItem.ToString(), _keyword.Text);
+                    // Math.Min keeps Substring in range for keywords shorter than three
+                    // characters. For example, "love" becomes "lov" and "lo" stays "lo".
+                    string search = _keyword.Text.Substring(0, Math.Min(3, _keyword.Text.Length));
+                    // nothing was found, do a like search on the first 3 letters, still off the UI thread
+                    int foundShort = found == 0 ? testRead.SearchKeyword(_languageType.SelectedItem.ToString(), search) : found;
                     // The keyword is stored statically, so it is shared by every instance of this
                     // screen.
                     saveValue =  _keyword.Text;
 
-                    // Views may only be created and added on the UI thread, so hiding the dialog
+                    // Views may only be created and added on the UI thread, so dismissing the dialog
                     // and building the list happen here.
                     RunOnUiThread(() =>
                     {
-                        progress.Hide();
+                        progress.Dismiss();
                         
-                        if (found == 0) // nothing was found, do a like search on the first 3 letters 
+                        if (found == 0) // nothing was found: show the like search on the first 3 letters
                         {
-                            // Math.Min keeps Substring in range for keywords shorter than three
-                            // characters. For example, "love" becomes "lov" and "lo" stays "lo".
-                            string search = _keyword.Text.Substring(0, Math.Min(3, _keyword.Text.Length));
-
-                            if (testRead.SearchKeyword(_languageType.SelectedItem.ToString(), search) == 0)
+                            if (foundShort == 0)
                             {
                                 Toast.MakeText(this, "Nothing found", ToastLength.Long).Show();
                                 return;
                             }
 
-                            // A fresh builder means the saved text holds only the latest result
-                            // set, not earlier searches.
+                            // A fresh builder and an emptied list mean the screen and the saved
+                            // text hold only the latest result set, not earlier searches.
                             sb = new StringBuilder();
+                            _layoutResults.RemoveAllViews();
 
                             foreach (KeyValuePair<string, string> verse in testRead.SearchResults)
                             {
@@ -139,6 +143,7 @@ namespace MyBible
                         else //show the results of the full keyword
                         {
                             sb = new StringBuilder();
+                            _layoutResults.RemoveAllViews();
                             foreach (KeyValuePair<string, string> verse in testRead.SearchResults)
                             {
                                 var _textView = new TextView(this);

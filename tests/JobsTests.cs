@@ -143,14 +143,15 @@ public class JobsTests
         Assert.Empty(host.Printed);
     }
 
-    static Host Search(string keyword)
+    static Host Search(string keyword, bool wait = true)
     {
         var host = Start();
         host.Click("buttonSearch");
         host.Type("editTextKeyword", keyword);
         host.Select("spinnerLanType2", "Spanish");
         host.Click("btnKeyword");
-        host.Wait();
+        if (wait)
+            host.Wait();
         return host;
     }
 
@@ -163,7 +164,12 @@ public class JobsTests
     [Fact]
     public void SearchListsTheVersesWithTheKeywordInBookOrder()
     {
-        var lines = Found(Search("Dios")).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Skip(1).ToList();
+        // A second search on the same screen replaces the first one's list.
+        var host = Search("pastor");
+        host.Type("editTextKeyword", "Dios");
+        host.Click("btnKeyword");
+        host.Wait();
+        var lines = Found(host).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Skip(1).ToList();
         Assert.Equal("  0-Génesis 1 1 EN el principio crió Dios los cielos y la tierra.", lines[0]);
         Assert.Equal(new[] { "0-Génesis 1 1", "1-Génesis 1 2", "2-Génesis 1 3", "3-Génesis 2 2", "4-Juan 3 16", "5-Juan 3 17" },
             lines.Select(l => string.Join(" ", l.Trim().Split(' ').Take(3))));
@@ -172,7 +178,16 @@ public class JobsTests
     [Fact]
     public void SearchWithNoHitRetriesWithTheFirstThreeLetters()
     {
-        Assert.StartsWith("linearLayoutFound: " + Environment.NewLine + "  0-Génesis 1 2 Y la tierra estaba desordenada", Found(Search("Espejo")));
+        // Both searches run off the UI thread: once the results are posted to it, the database is
+        // no longer read.
+        var host = Search("Espejo", wait: false);
+        var posted = (System.Collections.Concurrent.ConcurrentQueue<Action>)typeof(Host)
+            .GetField("queue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(host);
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => !posted.IsEmpty, 10000));
+        File.WriteAllBytes(Db, new byte[0]);
+        host.Wait();
+        File.Delete(Db);
+        Assert.StartsWith("linearLayoutFound: " + Environment.NewLine + "  0-Génesis 1 2 Y la tierra estaba desordenada", Found(host));
     }
 
     [Fact]

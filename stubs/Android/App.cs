@@ -126,6 +126,12 @@ namespace Android.App
             lock (Host.Current.Dialogs)
                 Host.Current.Dialogs.Remove(this);
         }
+
+        /// <summary>Nothing is drawn here, so a dismissed dialog is one no longer shown, as a hidden one.</summary>
+        public void Dismiss()
+        {
+            Hide();
+        }
     }
 
     public class AlertDialog : Dialog

@@ -101,6 +101,13 @@ namespace Android.OS
         {
             values[key] = value;
         }
+
+        public string GetString(string key)
+        {
+            string value;
+            values.TryGetValue(key, out value);
+            return value;
+        }
     }
 }
 

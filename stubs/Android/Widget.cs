@@ -96,6 +96,11 @@ namespace Android.Widget
             Children.Add(child);
         }
 
+        public void RemoveAllViews()
+        {
+            Children.Clear();
+        }
+
         internal override View Find(int id)
         {
             return base.Find(id) ?? Children.Select(c => c.Find(id)).FirstOrDefault(v => v != null);
