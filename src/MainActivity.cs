@@ -208,7 +208,7 @@ namespace MyBible
         //show the loading progress bar
         private void ShowProgressBar()
         {
-            // Each call makes a new dialog, and HideProgressBar hides only the latest one. Every
+            // Each call makes a new dialog, and HideProgressBar dismisses only the latest one. Every
             // Show must be followed by its Hide before the next Show.
             loadingBar = new ProgressDialog(this);
             loadingBar.SetMessage("Please wait...");
@@ -218,7 +218,7 @@ namespace MyBible
         //close the loading progress bar
         private void HideProgressBar()
         {
-            loadingBar.Hide();
+            loadingBar.Dismiss();
         }
 
         //when the book is selected, the chapters are loaded
@@ -317,7 +317,10 @@ namespace MyBible
                                 var result = (IDictionary<string, object>)t.Result;
                            
                                 var profileImageUrl = string.Format("https://graph.facebook.com/{0}/picture?type={1}&access_token={2}", userId, "square", accessToken);
-                                var profilePic = BitmapFactory.DecodeStream(new URL(profileImageUrl).OpenStream());
+                                using (var profileStream = new URL(profileImageUrl).OpenStream())
+                                {
+                                    var profilePic = BitmapFactory.DecodeStream(profileStream);
+                                }
 
                                 var profileName = (string)result["name"];
                                 RunOnUiThread(() => txtUser.Text = "Hello, " + profileName);
@@ -328,7 +331,7 @@ namespace MyBible
                             }
                             else
                             {
-                                Alert("Failed to Log In", "Reason: " + error, false, res => { });
+                                RunOnUiThread(() => Alert("Failed to Log In", "Reason: " + error, false, res => { }));
                             }
                         });
                         break;
@@ -372,6 +375,10 @@ namespace MyBible
                             var result = (IDictionary<string, object>)t.Result;
                             lastMessageId = (string)result["id"];
                             RunOnUiThread(() => Alert("Success", "You have posted to your wall.", false, res => { }));
+                        }
+                        else
+                        {
+                            RunOnUiThread(() => Alert("Failed to Post", "Reason: " + t.Exception.GetBaseException().Message, false, res => { }));
                         }
                     }); 
             }
