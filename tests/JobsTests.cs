@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Widget;
+using Mono.Data.Sqlite;
 using MyBible;
 using Xunit;
 
@@ -143,15 +144,14 @@ public class JobsTests
         Assert.Empty(host.Printed);
     }
 
-    static Host Search(string keyword, bool wait = true)
+    static Host Search(string keyword)
     {
         var host = Start();
         host.Click("buttonSearch");
         host.Type("editTextKeyword", keyword);
         host.Select("spinnerLanType2", "Spanish");
         host.Click("btnKeyword");
-        if (wait)
-            host.Wait();
+        host.Wait();
         return host;
     }
 
@@ -179,8 +179,18 @@ public class JobsTests
     public void SearchWithNoHitRetriesWithTheFirstThreeLetters()
     {
         // Both searches run off the UI thread: once the results are posted to it, the database is
-        // no longer read.
-        var host = Search("Espejo", wait: false);
+        // no longer read. The database is held while the click returns, so the results are posted
+        // only below, and not run within the click.
+        var host = Start();
+        host.Click("buttonSearch");
+        host.Type("editTextKeyword", "Espejo");
+        host.Select("spinnerLanType2", "Spanish");
+        using (var hold = new SqliteConnection("Data Source=" + Db))
+        {
+            hold.Open();
+            new SqliteCommand("BEGIN EXCLUSIVE", hold).ExecuteNonQuery();
+            host.Click("btnKeyword");
+        }
         var posted = (System.Collections.Concurrent.ConcurrentQueue<Action>)typeof(Host)
             .GetField("queue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(host);
         Assert.True(System.Threading.SpinWait.SpinUntil(() => !posted.IsEmpty, 10000));
