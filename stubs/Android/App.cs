@@ -127,7 +127,7 @@ namespace Android.App
                 Host.Current.Dialogs.Remove(this);
         }
 
-        /// <summary>Nothing is drawn here, so a dismissed dialog is one no longer shown, as a hidden one.</summary>
+        /// <summary>Nothing is drawn here: a dismissed dialog, like a hidden one, is no longer shown.</summary>
         public void Dismiss()
         {
             Hide();
