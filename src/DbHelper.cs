@@ -29,8 +29,7 @@ namespace MyBible
         {
             // The caller owns the returned connection and must open and dispose it. Path must be
             // set first.
-            var sqlConnection = new SqliteConnection("Data Source=" + this.Path + ";UTF8Encoding=True");
-            return sqlConnection;
+            return new SqliteConnection("Data Source=" + this.Path + ";UTF8Encoding=True");
         }
 
         public void ReadDb(string language)
@@ -39,17 +38,17 @@ namespace MyBible
             
             // Grouping on both columns yields one row per book, which is the same result as the
             // distinct query used for BibleJW.
-            string query2 = "SELECT [Book],[BookOrder] FROM BibleYorubaJW  group by [Book],[BookOrder] order by [BookOrder];";
-            string query3 = "SELECT [Book],[BookOrder] FROM BibleSpanishJW  group by [Book],[BookOrder] order by [BookOrder];";
+            string queryYoruba = "SELECT [Book],[BookOrder] FROM BibleYorubaJW  group by [Book],[BookOrder] order by [BookOrder];";
+            string querySpanish = "SELECT [Book],[BookOrder] FROM BibleSpanishJW  group by [Book],[BookOrder] order by [BookOrder];";
 
 
             if (language == "Yoruba")
             {
-                query = query2;
+                query = queryYoruba;
             }
             else if (language == "Spanish")
             {
-                query = query3;
+                query = querySpanish;
             }
 
             // There is one slot per book, filled in BookOrder. Slots with no matching row stay
@@ -83,20 +82,20 @@ namespace MyBible
             //Get number of chapters in a particular book
             string query = "SELECT distinct [Chapter] FROM BibleJW Where [Book]=@Book order by [Chapter];";
 
-            string query2 = "SELECT distinct [Chapter] FROM BibleYorubaJW Where [Book]=@Book order by [Chapter];";
-            string query3 = "SELECT distinct [Chapter] FROM BibleSpanishJW Where [Book]=@Book order by [Chapter];";
+            string queryYoruba = "SELECT distinct [Chapter] FROM BibleYorubaJW Where [Book]=@Book order by [Chapter];";
+            string querySpanish = "SELECT distinct [Chapter] FROM BibleSpanishJW Where [Book]=@Book order by [Chapter];";
 
             if (lang == "Yoruba")
             {
-                query = query2;
+                query = queryYoruba;
             }
             else if (lang == "Spanish")
             {
-                query = query3;
+                query = querySpanish;
             }
 
 
-            var sb = new List<string>();
+            var chapters = new List<string>();
 
             using (SqliteConnection conn = GetConnection())
             {
@@ -115,12 +114,12 @@ namespace MyBible
                         {
                             // Chapter numbers are read as integers and returned as strings, ready
                             // for list adapters.
-                            sb.Add(r.GetInt32(0).ToString());
+                            chapters.Add(r.GetInt32(0).ToString());
                         }
                     }
                 }
             }
-            return sb;
+            return chapters;
         }
 
         public List<string> ReadVerse(string bookName, string chapter, string lang)
@@ -128,19 +127,19 @@ namespace MyBible
             //Get the verses in a particular chapter
 
             string query = "SELECT [Verse] FROM BibleJW Where [Book]=@Book and [Chapter]=@Chapter order by [Verse];";
-            string query2 = "SELECT [Verse] FROM BibleYorubaJW Where [Book]=@Book and [Chapter]=@Chapter order by [Verse];";
-            string query3 = "SELECT [Verse] FROM BibleSpanishJW Where [Book]=@Book and [Chapter]=@Chapter order by [Verse];";
+            string queryYoruba = "SELECT [Verse] FROM BibleYorubaJW Where [Book]=@Book and [Chapter]=@Chapter order by [Verse];";
+            string querySpanish = "SELECT [Verse] FROM BibleSpanishJW Where [Book]=@Book and [Chapter]=@Chapter order by [Verse];";
             
             if (lang == "Yoruba")
             {
-                query = query2;
+                query = queryYoruba;
             }
             else if (lang == "Spanish")
             {
-                query = query3;
+                query = querySpanish;
             }
             
-            var sb = new List<string>();
+            var verses = new List<string>();
 
             using (SqliteConnection conn = GetConnection())
             {
@@ -158,30 +157,30 @@ namespace MyBible
                     {
                         while (r.Read())
                         {
-                            sb.Add(r.GetInt32(0).ToString());
+                            verses.Add(r.GetInt32(0).ToString());
                         }
                     }
                 }
             }
-            return sb;
+            return verses;
         }
 
         public string GetCompleteVerseText(string bookName, string chapter, string verse, string lang)
         {
             string query = "SELECT [VerseText] FROM BibleJW where [Book]=@Book and [Chapter]=@Chapter and [Verse]=@Verse;";
-            string query2 = "SELECT [VerseText] FROM BibleYorubaJW where [Book]=@Book and [Chapter]=@Chapter and [Verse]=@Verse;";
-            string query3 = "SELECT [VerseText] FROM BibleSpanishJW where [Book]=@Book and [Chapter]=@Chapter and [Verse]=@Verse;";
+            string queryYoruba = "SELECT [VerseText] FROM BibleYorubaJW where [Book]=@Book and [Chapter]=@Chapter and [Verse]=@Verse;";
+            string querySpanish = "SELECT [VerseText] FROM BibleSpanishJW where [Book]=@Book and [Chapter]=@Chapter and [Verse]=@Verse;";
             
             if (lang == "Yoruba")
             {
-                query = query2;
+                query = queryYoruba;
             }
             else if (lang == "Spanish")
             {
-                query = query3;
+                query = querySpanish;
             }
             
-            string vt = string.Empty;
+            string verseText = string.Empty;
 
             using (SqliteConnection conn = GetConnection())
             {
@@ -202,13 +201,13 @@ namespace MyBible
                         {
                           
                             // Every double quote is stripped from the stored verse text.
-                            vt = r.GetString(0).Replace("\"","");
+                            verseText = r.GetString(0).Replace("\"","");
                            
                         }
                     }
                 }
             }
-            return vt;
+            return verseText;
         }
 
         public List<String> TableNames()
@@ -246,7 +245,7 @@ namespace MyBible
         public Int32 SearchKeyword(string language, string keyword)
         {
 
-            string q = string.Empty;
+            string query = string.Empty;
 
             
             switch (language)
@@ -254,13 +253,13 @@ namespace MyBible
                 case "Spanish":
                     // The limit caps the result at 200 rows. The query sorts only by BookOrder, so
                     // the order of verses within a book is left to SQLite.
-                    q = "SELECT [Book],[Chapter],[Verse],[VerseText] FROM BibleSpanishJW where [VerseText] LIKE @Keyword order by [BookOrder] limit 200;"; 
+                    query = "SELECT [Book],[Chapter],[Verse],[VerseText] FROM BibleSpanishJW where [VerseText] LIKE @Keyword order by [BookOrder] limit 200;"; 
                     break;
                 case "Yoruba":
-                    q = "SELECT [Book],[Chapter],[Verse],[VerseText] FROM BibleYorubaJW where [VerseText] LIKE @Keyword order by [BookOrder] limit 200;"; 
+                    query = "SELECT [Book],[Chapter],[Verse],[VerseText] FROM BibleYorubaJW where [VerseText] LIKE @Keyword order by [BookOrder] limit 200;"; 
                     break;
                 default:
-                    q = "SELECT [Book],[Chapter],[Verse],[VerseText] FROM BibleJW where [VerseText] LIKE @Keyword order by [BookOrder] limit 200;"; 
+                    query = "SELECT [Book],[Chapter],[Verse],[VerseText] FROM BibleJW where [VerseText] LIKE @Keyword order by [BookOrder] limit 200;"; 
                     break;
             }
             
@@ -274,7 +273,7 @@ namespace MyBible
 
                 using (SqliteCommand cmd = conn.CreateCommand())
                 {
-                    cmd.CommandText = q;
+                    cmd.CommandText = query;
                     // Wrapping the keyword in % matches it anywhere in the verse, so "love"
                     // becomes "%love%". Any % or _ typed by the user also acts as a wildcard.
                     cmd.Parameters.AddWithValue("@Keyword", "%" + keyword + "%");
