@@ -27,7 +27,7 @@ namespace MyBible
         const string ExtendedPermissions = "user_about_me,read_stream,publish_stream";
 
         Spinner spinnerJb;
-        DbHelper testRead;
+        DbHelper dbHelper;
         Button btnGetVerse;
         Spinner spinnerBook;
         Spinner spinnerChapter;
@@ -88,8 +88,8 @@ namespace MyBible
 			TextView txtview = (TextView)FindViewById (Resource.Id.textViewBook);
 			Typeface tf = Typeface.CreateFromAsset (Assets, "WalkwayBold.ttf");
 			txtview.SetTypeface (tf, TypefaceStyle.Bold);
-			TextView txtviewVerse = (TextView)FindViewById (Resource.Id.textViewChapter);
-			txtviewVerse.SetTypeface (tf, TypefaceStyle.Bold);
+			TextView txtviewChapter = (TextView)FindViewById (Resource.Id.textViewChapter);
+			txtviewChapter.SetTypeface (tf, TypefaceStyle.Bold);
 
             btnGetVerse = FindViewById<Button>(Resource.Id.btnGetVerse);
             btnGetVerse.Click += btnGetVerse_Click;
@@ -100,9 +100,8 @@ namespace MyBible
             System.Console.WriteLine("Path " + pathToDatabase);
 
 			try {
-				// The asset is copied only when no database exists yet. Combining with an empty
-				// string leaves the path unchanged.
-				if (!System.IO.File.Exists (System.IO.Path.Combine (pathToDatabase, ""))) {
+				// The asset is copied only when no database exists yet.
+				if (!System.IO.File.Exists (pathToDatabase)) {
 					using (System.IO.Stream input = Assets.Open ("BibleDb.s3db")) {
 						using (System.IO.Stream output = System.IO.File.Create (pathToDatabase)) {
 							input.CopyTo (output);
@@ -177,16 +176,16 @@ namespace MyBible
 				System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "BibleDb.s3db");
             Spinner spinner = (Spinner)sender;
 
-            testRead = new DbHelper();
-            testRead.Path = pathToDatabase;
+            dbHelper = new DbHelper();
+            dbHelper.Path = pathToDatabase;
             ShowProgressBar();
             // BookList is filled by ReadDb, so it must run before the book adapter is built.
-            testRead.ReadDb(spinner.SelectedItem.ToString());
+            dbHelper.ReadDb(spinner.SelectedItem.ToString());
 
             spinnerJb = FindViewById<Spinner>(Resource.Id.spinnerBook);
             spinnerJb.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(spinner_ItemSelected);
 
-            var dataAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, testRead.BookList);
+            var dataAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, dbHelper.BookList);
             dataAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             spinnerJb.Adapter = dataAdapter;
             HideProgressBar();
@@ -199,7 +198,7 @@ namespace MyBible
             ShowProgressBar();
             // This needs book, chapter and verse selections already made through the three
             // ItemSelected handlers. Otherwise the spinner fields are still null.
-            tvTexto.Text = testRead.GetCompleteVerseText(spinnerBook.SelectedItem.ToString(), 
+            tvTexto.Text = dbHelper.GetCompleteVerseText(spinnerBook.SelectedItem.ToString(), 
                 spinnerChapter.SelectedItem.ToString(), spinnerVerse.SelectedItem.ToString(), spinnerLantype.SelectedItem.ToString());
 
             HideProgressBar();
@@ -230,35 +229,35 @@ namespace MyBible
             System.Console.WriteLine("Book: " + spinnerBook.SelectedItem.ToString());
             ShowProgressBar();
 
-            String[] chapters = testRead.ReadChapters(spinnerBook.SelectedItem.ToString(), spinnerLantype.SelectedItem.ToString()).ToArray();
+            String[] chapters = dbHelper.ReadChapters(spinnerBook.SelectedItem.ToString(), spinnerLantype.SelectedItem.ToString()).ToArray();
 
             var dataAdapterChapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, chapters);
             Spinner spinnerChap = FindViewById<Spinner>(Resource.Id.spinnerChapter);
-            spinnerChap.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(c_ItemSelected);
+            spinnerChap.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(spinnerChapter_ItemSelected);
             dataAdapterChapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             spinnerChap.Adapter = dataAdapterChapter;
             HideProgressBar();
         }
 
         //when the chapter is selected, the verses are loaded
-        void c_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
+        void spinnerChapter_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             // spinnerChapter is assigned only here, once a chapter is selected.
             spinnerChapter = (Spinner)sender;
             System.Console.WriteLine("Chapter: " + spinnerChapter.SelectedItem.ToString());
             ShowProgressBar();
 
-            String[] verses = testRead.ReadVerse(spinnerBook.SelectedItem.ToString(), spinnerChapter.SelectedItem.ToString(), spinnerLantype.SelectedItem.ToString()).ToArray();
+            String[] verses = dbHelper.ReadVerse(spinnerBook.SelectedItem.ToString(), spinnerChapter.SelectedItem.ToString(), spinnerLantype.SelectedItem.ToString()).ToArray();
 
-            var dataAdapterChapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, verses);
+            var dataAdapterVerse = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, verses);
             Spinner spinnerVer = FindViewById<Spinner>(Resource.Id.spinnerVerse);
-            spinnerVer.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(cV_ItemSelected);
-            dataAdapterChapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            spinnerVer.Adapter = dataAdapterChapter;
+            spinnerVer.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(spinnerVerse_ItemSelected);
+            dataAdapterVerse.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+            spinnerVer.Adapter = dataAdapterVerse;
             HideProgressBar();
         }
 
-        void cV_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
+        void spinnerVerse_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             // The verse spinner is kept so that Get Verse can read the selected verse.
             spinnerVerse = (Spinner)sender;
