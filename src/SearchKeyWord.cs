@@ -25,7 +25,7 @@ namespace MyBible
         /// </summary>
         static string searchKey = "saveSearch";
 
-        DbHelper testRead;
+        DbHelper dbHelper;
         LinearLayout _layoutResults;
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace MyBible
         {
             if (!string.IsNullOrEmpty(_keyword.Text))
             {
-                testRead = new DbHelper();
+                dbHelper = new DbHelper();
                 // The dialog is shown before the work is queued. It is dismissed first thing in the
                 // UI callback, whichever branch follows.
                 ProgressDialog progress = ProgressDialog.Show(this, "Searching", "please wait...");
@@ -90,16 +90,16 @@ namespace MyBible
                 // is read.
                 ThreadPool.QueueUserWorkItem(s =>
                 {
-                    String pathToNewFolder = System.IO.Path.Combine(
+                    String pathToDatabase = System.IO.Path.Combine(
                         System.Environment.GetFolderPath(
                                            System.Environment.SpecialFolder.Personal), "BibleDb.s3db");
-                    testRead.Path = pathToNewFolder;
-                    int  found = testRead.SearchKeyword(_languageType.SelectedItem.ToString(), _keyword.Text);
+                    dbHelper.Path = pathToDatabase;
+                    int  found = dbHelper.SearchKeyword(_languageType.SelectedItem.ToString(), _keyword.Text);
                     // Math.Min keeps Substring in range for keywords shorter than three
                     // characters. For example, "love" becomes "lov" and "lo" stays "lo".
                     string search = _keyword.Text.Substring(0, Math.Min(3, _keyword.Text.Length));
                     // nothing was found, do a like search on the first 3 letters, still off the UI thread
-                    int foundShort = found == 0 ? testRead.SearchKeyword(_languageType.SelectedItem.ToString(), search) : found;
+                    int foundShort = found == 0 ? dbHelper.SearchKeyword(_languageType.SelectedItem.ToString(), search) : found;
                     // The keyword is stored statically, so it is shared by every instance of this
                     // screen.
                     saveValue =  _keyword.Text;
@@ -123,7 +123,7 @@ namespace MyBible
                             sb = new StringBuilder();
                             _layoutResults.RemoveAllViews();
 
-                            foreach (KeyValuePair<string, string> verse in testRead.SearchResults)
+                            foreach (KeyValuePair<string, string> verse in dbHelper.SearchResults)
                             {
                                 var _textView = new TextView(this);
                                 _textView.Text = verse.Key + " " + verse.Value;
@@ -144,7 +144,7 @@ namespace MyBible
                         {
                             sb = new StringBuilder();
                             _layoutResults.RemoveAllViews();
-                            foreach (KeyValuePair<string, string> verse in testRead.SearchResults)
+                            foreach (KeyValuePair<string, string> verse in dbHelper.SearchResults)
                             {
                                 var _textView = new TextView(this);
                                 _textView.Text = verse.Key + " " + verse.Value;
